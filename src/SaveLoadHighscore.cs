@@ -27,8 +27,7 @@ public class SaveLoadHighscore : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds score onto the stored value rather than keeping a maximum; with no key it only creates
-    /// it.
+    /// Keeps the higher of score and the stored value; with no key it only creates it.
     /// </summary>
     public static void SaveHighScore(int score)
     {
@@ -40,7 +39,9 @@ public class SaveLoadHighscore : MonoBehaviour
             return;
         }
         s = PlayerPrefs.GetInt("highscore");
-        s += score;
-        PlayerPrefs.SetInt("highscore", s);
+        if (score > s)
+        {
+            PlayerPrefs.SetInt("highscore", score);
+        }
     }
 }

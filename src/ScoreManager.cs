@@ -28,7 +28,7 @@ public class ScoreManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Passes the running total to SaveHighScore, which adds it to the stored value each call.
+    /// Passes the running total to SaveHighScore, which keeps it where it beats the stored value.
     /// </summary>
     public void AddPoint()
     {

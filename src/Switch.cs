@@ -14,10 +14,10 @@ public class Switch : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Clamps to 4, which assumes five tutorial pages.
-        if (index >= 4)
+        // Clamps to the last tutorial page.
+        if (index >= tutorial.Length)
         {
-            index = 4;
+            index = tutorial.Length - 1;
         }
         else if (index < 0)
         {

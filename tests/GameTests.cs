@@ -187,9 +187,12 @@ public class GameTests
     public void PointsScoredReachTheSavedHighScoreShownAtHome()
     {
         Player.Load("Level1_5");
-        Run("click Egg1", "click Egg2");
-        Assert.Equal(20, PlayerPrefs.GetInt("highscore"));
+        Run("click Egg1", "click Egg2", "click Egg3");
+        Assert.Equal(30, PlayerPrefs.GetInt("highscore"));
         Player.Load("HomeScene");
-        Shows(Host.Screen(), "HighScore: HighScore = 20");
+        Shows(Host.Screen(), "HighScore: HighScore = 30");
+        // A lower score in a new game keeps the best one.
+        Run("click Play", "click Egg1");
+        Assert.Equal(30, PlayerPrefs.GetInt("highscore"));
     }
 }
