@@ -19,8 +19,8 @@ public class Splash : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Stops growing time once it reaches 5, where fillAmount is 1.
-        if(time < 5f)
+        // Stops growing time once it reaches second, where fillAmount is 1.
+        if(time < second)
         {
             time += Time.deltaTime;
             FillImage.fillAmount = time / second;
